@@ -73,8 +73,7 @@ public class Level : MonoBehaviour
         // Enemies must already exist from ShowPassages before one is picked as key holder.
         GrantKeyHolderStatus();
 
-        // The starting room is cleared of enemies, but it runs after the key holder pick, so the
-        // key can be assigned to one of them.
+        // The starting room is cleared of enemies; the key holder pick skips them.
         firstRoom.KillAllEnemies();
     }
     Room CreateRoom(RoomCoordinates coordinates)
@@ -232,6 +231,11 @@ public class Level : MonoBehaviour
         Enemy[] enemies = FindObjectsOfType<Enemy>();
 
         // Throws if no Enemy exists in the scene when this runs.
-        enemies[Random.Range(0, enemies.Length)].gameObject.AddComponent<KeyHolder>().orbPrefab = orbPrefab;
+        Enemy keyHolder;
+        do
+        {
+            keyHolder = enemies[Random.Range(0, enemies.Length)];
+        } while (keyHolder.GetComponentInParent<Room>() == firstRoom);
+        keyHolder.gameObject.AddComponent<KeyHolder>().orbPrefab = orbPrefab;
     }
 }

@@ -80,6 +80,7 @@ public class PlayerMeleeAttack : MonoBehaviour
     private void Awake()
     {
         facer = GetComponent<PlayerCardinalFacer>();
+        OnPunchPressed += Attack;
     }
 
     void Start()
