@@ -214,7 +214,8 @@ namespace UnityEngine
         public override string name { get => gameObject.name; set => gameObject.name = value; }
 
         public bool CompareTag(string tag) => gameObject.CompareTag(tag);
-        public T GetComponent<T>() => gameObject.GetComponent<T>();
+        // As in the engine, a destroyed component throws when asked for its components.
+        public T GetComponent<T>() => destroyed ? throw new InvalidOperationException(GetType().Name + " has been destroyed") : gameObject.GetComponent<T>();
         public bool TryGetComponent<T>(out T component) => gameObject.TryGetComponent(out component);
         public T GetComponentInChildren<T>() => gameObject.GetComponentInChildren<T>();
         public T[] GetComponentsInChildren<T>() => gameObject.GetComponentsInChildren<T>();

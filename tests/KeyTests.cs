@@ -30,6 +30,13 @@ public class KeyTests
         Player.transform.position = home;
         Frames(1);
         Assert.All(Awake(room), Assert.False);
+
+        // Leaving after a kill still puts the survivor to sleep.
+        PunchToDeath(room.GetComponentInChildren<Enemy>());
+        Assert.Contains(true, Awake(room));
+        Player.transform.position = home;
+        Frames(1);
+        Assert.All(Awake(room), Assert.False);
     }
 
     [Fact]

@@ -80,6 +80,12 @@ public class PlayerTests
         Frames(1);
         Assert.Equal(Vector3.zero, shake.localPosition);
         Assert.Equal(Quaternion.identity, shake.localRotation);
+
+        // Two shakers at the same strength move apart: each has its own seed.
+        var first = new GameObject("A").AddComponent<PerlinMovement>();
+        var second = new GameObject("B").AddComponent<PerlinMovement>();
+        Frames(1);
+        Assert.NotEqual(first.transform.localPosition, second.transform.localPosition);
     }
 
     [Fact]

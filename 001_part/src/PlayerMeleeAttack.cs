@@ -53,9 +53,8 @@ public class PlayerMeleeAttack : MonoBehaviour
                 hitsBuffer[i].TryGetComponent(out Damageable otherDamageable);
                 if (otherDamageable)
                 {
-                    // Each hit overwrites the flag, so only the last Damageable's result decides
-                    // whether the screen shakes.
-                    playerHasBeenHit = otherDamageable.TakeDamage(attackDamage, transform.position);
+                    // Any hit that takes effect shakes the screen.
+                    playerHasBeenHit |= otherDamageable.TakeDamage(attackDamage, transform.position);
                 }
             }
         }

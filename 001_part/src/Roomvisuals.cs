@@ -54,6 +54,11 @@ public class RoomVisuals : MonoBehaviour
         }
 
         foreach (Enemy enemy in enemies) {
+            // Killed enemies compare equal to null and are skipped, as in PlayerEnteredRoom.
+            if (enemy == null) {
+                continue;
+            }
+
             if (enemy.GetComponent<RangedAI>()) {
                 enemy.GetComponent<RangedAI>().enabled = false;
             }

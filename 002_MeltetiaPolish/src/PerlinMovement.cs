@@ -24,7 +24,7 @@ namespace Meltetia.Polish
       float deltaX = 0, deltaY = 0, deltaZ = 0, deltaRotX = 0, deltaRotY = 0, deltaRotZ = 0;
 
       //Apply translation
-      var x = Time.time*frequency;
+      var x = (Time.time+INSTANCE_SEED_OFFSET)*frequency;
       if(translateX)
         deltaX=maxTranslation*_multiplier*((Mathf.PerlinNoise(x,0)-0.5f)*2);
       if(translateY)
@@ -33,7 +33,7 @@ namespace Meltetia.Polish
         deltaZ=maxTranslation*_multiplier*((Mathf.PerlinNoise(x,x)-0.5f)*2);
       
       //Apply Rotation
-      var x_rot = (Time.time+ROTATION_SEED_OFFSET)*frequency;
+      var x_rot = (Time.time+INSTANCE_SEED_OFFSET+ROTATION_SEED_OFFSET)*frequency;
       if(rotateX)
         deltaRotX=maxRotationAngle*_multiplier*((Mathf.PerlinNoise(x_rot,0)-0.5f)*2);
       if(rotateY)
