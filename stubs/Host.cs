@@ -72,10 +72,11 @@ namespace UnityEngine
                 DestroyScene();
         }
 
-        /// <summary>Destroys the scene and the prefabs, and forgets what was pending.</summary>
+        /// <summary>Destroys the scene and the prefabs, forgets what was pending and starts the clock again.</summary>
         public static void EndScene()
         {
             DestroyScene();
+            Time.time = 0;
             GameObject.all.Clear();
             invokes.Clear();
             coroutines.Clear();
