@@ -9,7 +9,7 @@ using System;
 /// decides which layout prefab is shown.
 /// </summary>
 public class Room : MonoBehaviour {
-    public RoomEdge[] edges = new RoomEdge[4];
+    public RoomEdge[] edges = new RoomEdge[LevelDirections.Count];
     public List<LevelPassage> passages = new List<LevelPassage>();
     public RoomCoordinates coordinates;
 
@@ -31,7 +31,7 @@ public class Room : MonoBehaviour {
     /// This counts SetEdge calls, not filled slots, so it relies on each direction being set
     /// exactly once.
     /// </summary>
-    public bool AllEdgesCreated => initializedEdgeCount == 4;
+    public bool AllEdgesCreated => initializedEdgeCount == LevelDirections.Count;
 
     public RoomEdge GetEdge(LevelDirection direction) {
         return edges[(int)direction];
@@ -46,8 +46,8 @@ public class Room : MonoBehaviour {
         get {
             // Picks one of the still-empty slots at random. With North and South set, Range(0, 2)
             // yields 0 or 1, so the result is East or West.
-            int skips = UnityEngine.Random.Range(0, 4 - initializedEdgeCount);
-            for (int i = 0; i < 4; i++) {
+            int skips = UnityEngine.Random.Range(0, LevelDirections.Count - initializedEdgeCount);
+            for (int i = 0; i < LevelDirections.Count; i++) {
                 if (edges[i] == null) {
                     if (skips == 0) {
                         return (LevelDirection)i;
@@ -56,7 +56,7 @@ public class Room : MonoBehaviour {
                 }
             }
             // Reached when all four slots already hold an edge.
-            throw new InvalidOperationException("MazeCell has no uninitialized directions left.");
+            throw new InvalidOperationException("Room has no uninitialized directions left.");
         }
     }
 
@@ -100,8 +100,7 @@ public class Room : MonoBehaviour {
     }
 
     void SetLayerToObjectAndChildren (GameObject obj) {
-        SpriteShapeController childrenTransform = obj.GetComponentInChildren<SpriteShapeController>();
-        childrenTransform.gameObject.layer = LayerMask.NameToLayer("Rooms");
+        obj.GetComponentInChildren<SpriteShapeController>().gameObject.layer = LayerMask.NameToLayer("Rooms");
     }
 
     void PlayerEnteredRoom() {
