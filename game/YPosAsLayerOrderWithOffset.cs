@@ -20,8 +20,7 @@ public class YPosAsLayerOrderWithOffset : MonoBehaviour
     void Awake() {
         offsets = new Dictionary<SpriteRenderer, int>();
         // Only renderers present at Awake are tracked. Children added later keep their own order.
-        SpriteRenderer[] SpriteRenderers = GetComponentsInChildren<SpriteRenderer>();
-        foreach (SpriteRenderer spriteRenderer in SpriteRenderers) {
+        foreach (SpriteRenderer spriteRenderer in GetComponentsInChildren<SpriteRenderer>()) {
             offsets.Add(spriteRenderer, spriteRenderer.sortingOrder);
         }
 
